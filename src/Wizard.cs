@@ -94,14 +94,14 @@ public class Wizard : MonoBehaviour
                 animator.SetBool("isFly", false);
                 animator.SetBool("isIdle", true);
                 animator.SetTrigger("Idle");
-                // Past the right bound isMoveRight becomes true, and past the left bound false.
+                // Past the right bound isMoveRight becomes false, and past the left bound true.
                 if (transform.position.x > moveToRight)
                 {
-                    isMoveRight = true;
+                    isMoveRight = false;
                 }
                 if (transform.position.x < moveToLeft)
                 {
-                    isMoveRight = false;
+                    isMoveRight = true;
                 }
 
                 if (isMoveRight)
