@@ -15,6 +15,7 @@ public abstract class Play : IDisposable
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
     readonly string prefs = Path.GetTempFileName();
+    int read;
 
     protected Play()
     {
@@ -24,10 +25,12 @@ public abstract class Play : IDisposable
         Program.Start();
     }
 
+    /// <summary>No script may have thrown while the test ran.</summary>
     public void Dispose()
     {
         Console.SetOut(console);
         File.Delete(prefs);
+        Assert.DoesNotContain("Error:", output.ToString());
     }
 
     protected static void Run(params string[] lines)
@@ -38,8 +41,8 @@ public abstract class Play : IDisposable
     /// <summary>What was printed since the last call.</summary>
     protected string Said()
     {
-        string said = output.ToString();
-        output.GetStringBuilder().Clear();
+        string said = output.ToString().Substring(read);
+        read += said.Length;
         return said;
     }
 

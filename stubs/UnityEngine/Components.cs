@@ -120,10 +120,12 @@ namespace UnityEngine.Audio
 
 namespace UnityEngine.UI
 {
+    /// <summary>The value stays between 0 and maxValue.</summary>
     public class Slider : Behaviour
     {
-        public float value;
-        public float maxValue = 1f;
+        float current, max = 1f;
+        public float value { get => current; set => current = Math.Clamp(value, 0, max); }
+        public float maxValue { get => max; set { max = value; current = Math.Clamp(current, 0, max); } }
     }
 
     public class Image : Behaviour
