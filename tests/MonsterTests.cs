@@ -5,8 +5,6 @@ using Xunit;
 
 public class MonsterTests : Play
 {
-    static float X(string name) => Named(name).transform.position.x;
-
     [Fact]
     public void TheEyeChasesFacesAndHitsThePlayerThenFliesHome()
     {
@@ -64,13 +62,7 @@ public class MonsterTests : Play
     public void TheCrowPatrolsItsSpan()
     {
         Level(0);
-        float low = 99, high = -99;
-        for (int i = 0; i < 300; i++)
-        {
-            Run("wait");
-            low = System.Math.Min(low, X("CrowBody"));
-            high = System.Math.Max(high, X("CrowBody"));
-        }
+        var (low, high) = Span("CrowBody", 300);
         Assert.InRange(low, 39.9f, 40.1f);
         Assert.InRange(high, 44.9f, 45.1f);
     }
@@ -191,5 +183,51 @@ public class MonsterTests : Play
         Assert.Null(Named("StoneWall"));
         Assert.NotNull(Named("BrokenWall"));
         Assert.NotNull(Named("Portal"));
+    }
+
+    [Fact]
+    public void TheOldWizardPacesItsSpanAndTurnsAtBothEnds()
+    {
+        Level(2);
+        var (low, high) = Span("OldWizard", 400);
+        Assert.InRange(low, 34.9f, 35);
+        Assert.InRange(high, 41, 41.1f);
+    }
+
+    [Fact]
+    public void TheOldWizardChasesAtDoubleSpeedAndShootsWithinFourUnits()
+    {
+        Level(2);
+        Wizard wizard = Find<Wizard>();
+        Put(31);
+        Run("wait 2");
+        Assert.Equal(4, wizard.moveSpeed);
+        Run("wait 150");
+        Assert.True(Health <= 96);
+        Assert.Contains("[audio] one-shot WizardSpellHitObject", Said());
+        Put(0);
+        Run("wait 2");
+        Assert.Equal(2, wizard.moveSpeed);
+    }
+
+    [Fact]
+    public void HitsStunTheOldWizardAndLowerItsHealthBarUntilItDies()
+    {
+        Level(2);
+        Run("click takeDamage 25");
+        Assert.Contains("[audio] one-shot WizardHurt", Said());
+        Assert.Equal(75, Named("OldWizardHealthBar").GetComponent<Slider>().value);
+        float x = X("OldWizard");
+        Run("wait 10");
+        Assert.Equal(x, X("OldWizard"));
+        Run("wait 10");
+        Assert.NotEqual(x, X("OldWizard"));
+        Run("click takeDamage 75");
+        Assert.Contains("[audio] one-shot WizardDie", Said());
+        Assert.Equal(0, Named("OldWizardHealthBar").GetComponent<Slider>().value);
+        Run("wait 19");
+        Assert.NotNull(Named("OldWizard"));
+        Run("wait 2");
+        Assert.Null(Named("OldWizard"));
     }
 }

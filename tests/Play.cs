@@ -61,4 +61,19 @@ public abstract class Play : IDisposable
     protected static void Put(float x, float y = 0.5f) => Player.transform.position = new Vector3(x, y, 0);
 
     protected static float Health => GameController.playerHealth;
+
+    protected static float X(string name) => Named(name).transform.position.x;
+
+    /// <summary>The lowest and highest x that the object reaches over the frames.</summary>
+    protected static (float low, float high) Span(string name, int frames)
+    {
+        float low = float.MaxValue, high = float.MinValue;
+        for (int i = 0; i < frames; i++)
+        {
+            Run("wait");
+            low = System.Math.Min(low, X(name));
+            high = System.Math.Max(high, X(name));
+        }
+        return (low, high);
+    }
 }
