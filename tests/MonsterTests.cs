@@ -202,6 +202,7 @@ public class MonsterTests : Play
         Put(31);
         Run("wait 2");
         Assert.Equal(4, wizard.moveSpeed);
+        Assert.Equal(X("OldWizard") - 1, X("OldWizardHealthBar"), 1);
         Run("wait 150");
         Assert.True(Health <= 96);
         Assert.Contains("[audio] one-shot WizardSpellHitObject", Said());

@@ -51,7 +51,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
     }
 
     public static class Physics2D
@@ -127,7 +126,7 @@ namespace UnityEngine
             foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
                 if (!self.gameObject.InScene || !self.gameObject.activeInHierarchy) continue;
-                object arg = trigger ? other : new Collision2D { gameObject = other.gameObject, collider = other };
+                object arg = trigger ? other : new Collision2D { gameObject = other.gameObject };
                 foreach (MonoBehaviour m in self.gameObject.components.OfType<MonoBehaviour>().ToList())
                     m.Send((trigger ? "OnTrigger" : "OnCollision") + phase + "2D", arg);
             }
