@@ -32,15 +32,19 @@ public static class Program
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return;
-        switch (w[0])
+        try
         {
-            case "wait": Engine.Step(w.Length > 1 ? int.Parse(w[1]) : 1); break;
-            case "hold": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
-            case "press": Input.Press(w[1]); break;
-            case "click": Click(w[1], w.Length > 2 ? w[2] : null); break;
-            case "show": Show(); break;
-            default: Console.WriteLine("commands: wait [N], hold Horizontal V, press NAME, click METHOD [ARG], show"); break;
+            switch (w[0])
+            {
+                case "wait": Engine.Step(w.Length > 1 ? int.Parse(w[1]) : 1); return;
+                case "hold": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); return;
+                case "press": Input.Press(w[1]); return;
+                case "click": Click(w[1], w.Length > 2 ? w[2] : null); return;
+                case "show": Show(); return;
+            }
         }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException) { }
+        Console.WriteLine("commands: wait [N], hold Horizontal V, press NAME, click METHOD [ARG], show");
     }
 
     /// <summary>What a UI button, slider or toggle does: calls the public method on every active script that has it.</summary>
@@ -52,7 +56,9 @@ public static class Program
             MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
             if (m == null || m.GetParameters().Length != (arg == null ? 0 : 1)) continue;
             found = true;
-            m.Invoke(script, arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
+            object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            try { m.Invoke(script, args); }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
         }
         if (!found) Console.WriteLine("no active script has " + method);
     }

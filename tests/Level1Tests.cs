@@ -59,10 +59,13 @@ public class Level1Tests : Play
     public void AFireballThatMissesIsGoneAfterFiveSeconds()
     {
         Level(1);
-        Put(22);
-        WaitFor("Fireball");
+        while (Named("Fireball") == null)
+        {
+            Put(24, 4);
+            Run("wait");
+        }
         GameObject fireball = Named("Fireball");
-        Put(10, 30);
+        Put(0);
         Run("wait 200");
         Assert.NotNull(fireball);
         Run("wait 55");

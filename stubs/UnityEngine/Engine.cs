@@ -83,7 +83,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToList()) Wake(child.gameObject);
         }
 
-        /// <summary>Runs one frame: Start, FixedUpdate and physics, Update, coroutines, then destroys and a scene load.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate and physics, Update, coroutines, then destroys, a scene load and its Start.</summary>
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames && !QuitRequested; i++)
@@ -92,13 +92,7 @@ namespace UnityEngine
                 Input.NextFrame();
                 Time.deltaTime = FrameTime * Time.timeScale;
                 time += Time.deltaTime;
-                List<MonoBehaviour> unstarted;
-                while ((unstarted = Scripts().Where(m => !m.started && m.enabled).ToList()).Count > 0)
-                    foreach (MonoBehaviour m in unstarted)
-                    {
-                        m.started = true;
-                        m.Send("Start");
-                    }
+                StartPending();
                 if (Time.timeScale > 0)
                 {
                     Time.fixedTime = (float)time;
@@ -113,7 +107,20 @@ namespace UnityEngine
                 }
                 DestroyDue();
                 LoadPending();
+                StartPending();
             }
+        }
+
+        /// <summary>Start for the scripts that have not started, so none is seen, or clicked, before its Start.</summary>
+        static void StartPending()
+        {
+            List<MonoBehaviour> unstarted;
+            while ((unstarted = Scripts().Where(m => !m.started && m.enabled).ToList()).Count > 0)
+                foreach (MonoBehaviour m in unstarted)
+                {
+                    m.started = true;
+                    m.Send("Start");
+                }
         }
 
         /// <summary>Runs a coroutine to its next yield; false when it has ended.</summary>
