@@ -202,7 +202,7 @@ namespace UnityEngine
             var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer, activeSelf = original.activeSelf };
             map[original] = copy;
             map[original.transform] = copy.transform;
-            copy.transform.SetParent(parent, false);
+            copy.transform.SetParent(parent);
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localRotation = original.transform.localRotation;
             copy.transform.localScale = original.transform.localScale;
