@@ -68,6 +68,12 @@ namespace UnityEngine
             return new Vector2(Math.Min(amax.x, bmax.x) - Math.Max(amin.x, bmin.x), Math.Min(amax.y, bmax.y) - Math.Max(amin.y, bmin.y));
         }
 
+        static Vector2 Center(Collider2D c)
+        {
+            var (min, max) = c.Box();
+            return (min + max) / 2;
+        }
+
         internal static void Step(float dt)
         {
             foreach (Rigidbody2D rb in Engine.Active().SelectMany(go => go.components.OfType<Rigidbody2D>()).ToList())
@@ -85,7 +91,7 @@ namespace UnityEngine
                     Vector2 o = Overlap(c, solid);
                     if (o.x <= 0 || o.y <= 0) continue;
                     Rigidbody2D rb = c.Body;
-                    Vector2 mine = c.Box().min + c.Box().max, theirs = solid.Box().min + solid.Box().max;
+                    Vector2 mine = Center(c), theirs = Center(solid);
                     if (o.x < o.y)
                     {
                         rb.transform.position += new Vector3(mine.x < theirs.x ? -o.x : o.x, 0);
