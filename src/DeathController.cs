@@ -226,9 +226,11 @@ public class DeathController : MonoBehaviour
     private IEnumerator waitStorm()
     {
         yield return new WaitForSeconds(0.5f);
-        // Looked up by tag after 0.5 seconds, so this relies on the storm prefab carrying the
-        // DeathA2E tag and still existing.
-        dst = GameObject.FindGameObjectWithTag("DeathA2E").GetComponent<DeathStormDetect>();
+        // Looked up by tag after 0.5 seconds; when the boss has died since, waitDie has removed the
+        // storm and there is nothing to strike.
+        GameObject storm = GameObject.FindGameObjectWithTag("DeathA2E");
+        if (storm == null) yield break;
+        dst = storm.GetComponent<DeathStormDetect>();
         if (dst.playerInDeathStorm) {
             Debug.Log("Attack");
             gc.AttackPlayer(strikeDamage);

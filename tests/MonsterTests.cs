@@ -167,7 +167,7 @@ public class MonsterTests : Play
     {
         Level(2);
         Put(104);
-        Run("wait 150");
+        Run("wait 126");
         Assert.NotNull(Named("DeathStorm"));
         DeathController death = Find<DeathController>();
         death.TakeDamage(50);
@@ -179,6 +179,7 @@ public class MonsterTests : Play
         Assert.Null(Named("Portal"));
         Run("wait 45");
         Assert.Null(Named("Death"));
+        Assert.Equal(100, Health);
         Assert.Null(Named("StoneWall"));
         Assert.NotNull(Named("BrokenWall"));
         Assert.NotNull(Named("Portal"));
