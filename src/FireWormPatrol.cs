@@ -55,11 +55,12 @@ public class FireWormPatrol : MonoBehaviour
         // entirely.
         if (Vector2.Distance(transform.position, player.transform.position) < 10)
         {
-            // The two checks are independent, so facing can be flipped twice in one frame when
-            // both conditions hold.
+            // Turning to face the player also turns the patrol, so the flip happens once and not
+            // every frame.
             if (transform.position.x > player.transform.position.x && currentPoint == pointB.transform )
             {
                 flip();
+                currentPoint = pointA.transform;
                 rb.velocity = new Vector2(0, 0);
                 anim.SetBool("Attack", true);
             }
@@ -72,6 +73,7 @@ public class FireWormPatrol : MonoBehaviour
             if(transform.position.x < player.transform.position.x && currentPoint == pointA.transform)
             {
                 flip();
+                currentPoint = pointB.transform;
                 rb.velocity = new Vector2(0, 0);
                 anim.SetBool("Attack", true);
             }

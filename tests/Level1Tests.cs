@@ -156,6 +156,15 @@ public class Level1Tests : Play
         Run("wait 20");
         Assert.Equal(x, X("FireWormPatroller"));
         Assert.True(Named("FireWormPatroller").GetComponent<Animator>().GetBool("Attack"));
+        Transform patroller = Named("FireWormPatroller").transform;
+        foreach (float side in new[] { 1f, -1f })
+        {
+            Put(x + 5 * side);
+            Run("wait 2");
+            Assert.Equal(side, patroller.localScale.x);
+            Run("wait");
+            Assert.Equal(side, patroller.localScale.x);
+        }
     }
 
     [Fact]
