@@ -97,7 +97,7 @@ public class FireWormPatrol : MonoBehaviour
         transform.localScale = localScale;
     }
 
-    private void OnDrwaGizmos()
+    private void OnDrawGizmos()
     {
         Gizmos.DrawWireSphere(pointA.transform.position, .5f);
         Gizmos.DrawWireSphere(pointB.transform.position, .5f);
