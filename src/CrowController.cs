@@ -200,6 +200,8 @@ public class CrowController : MonoBehaviour
     /// </summary>
     public void TakeDamage(float damage)
     {
+        // A dead crow takes no more hits, so the death plays and waitDie starts once.
+        if (dead) return;
         if (monster.health > damage)
         {
             damagedCountDown = 0;
@@ -214,7 +216,6 @@ public class CrowController : MonoBehaviour
             
             animator.SetBool("Idle", false);
             animator.SetBool("Chase", false);
-            // Hits after death still restart waitDie, but the death trigger and sound play once.
             if (!dead)
             {
                 animator.SetTrigger("Death");

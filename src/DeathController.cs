@@ -169,6 +169,8 @@ public class DeathController : MonoBehaviour
 
     public void TakeDamage(float damage)
         {
+            // A dead boss takes no more hits, so the death plays and waitDie starts once.
+            if (dead) return;
             if (monster.health > damage)
             {
                 damagedCountDown = 0;

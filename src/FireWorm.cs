@@ -184,6 +184,8 @@ public class FireWorm : MonoBehaviour
 
     public void TakeDamage(float damage)
     {
+        // A dead worm takes no more hits, so the death plays and waitDie starts once.
+        if (dead) return;
         // Strictly greater: a hit equal to remaining health kills, e.g. health 10 and damage 10
         // goes to the death branch.
         if (monster.health > damage)
@@ -204,7 +206,6 @@ public class FireWorm : MonoBehaviour
             animator.SetBool("isAttack", false);
             animator.SetTrigger("Die");
             AudioManager.instance.PlaySoundEffect("FirewormDie");
-            // Every lethal hit starts another waitDie, since nothing here checks dead first.
             StartCoroutine(waitDie());
             dead = true;
         }

@@ -180,6 +180,8 @@ public class Wizard : MonoBehaviour
 
     public void takeDamage(float damage)
     {
+        // A dead wizard takes no more hits, so the death plays and waitDie starts once.
+        if (dead) return;
         // A hit equal to remaining health counts as lethal.
         if (health > damage)
         {
@@ -201,8 +203,6 @@ public class Wizard : MonoBehaviour
         {
             animator.SetBool("isIdle", false);
             animator.SetBool("isFly", false);
-            // Death animation and sound play once, but each lethal hit still starts another
-            // destroy coroutine.
             if (!dead)
             {
                 animator.SetTrigger("Death");

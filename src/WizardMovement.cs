@@ -178,6 +178,8 @@ public class WizardMovement : MonoBehaviour
 
     public void TakeDamage(float damage)
     {
+        // A dead wizard takes no more hits, so the death plays and waitDie starts once.
+        if (dead) return;
         // Health equal to the damage counts as lethal.
         if (monster.health > damage)
         {
@@ -194,7 +196,6 @@ public class WizardMovement : MonoBehaviour
             animator.SetBool("isAttack", false);
             animator.SetTrigger("Death");
             AudioManager.instance.PlaySoundEffect("WizardDie");
-            // Each lethal hit starts another waitDie because dead is not checked first.
             StartCoroutine(waitDie());
             dead = true;
         }
