@@ -102,8 +102,9 @@ public class Eye : MonoBehaviour
     }
 
     void ReturnToStartPoint() {
-        // Speed may still be zero here if the player left via the trigger while in attack range,
-        // because only ChasePlayer restores it.
+        // Speed is zero here if the player left the trigger while in attack range, so it is
+        // restored first.
+        monster.speed = monster.initialSpeed;
         transform.position = Vector2.MoveTowards(transform.position, startingPoint.position, (monster.speed) * Time.deltaTime);
         
     }

@@ -22,6 +22,11 @@ public class MonsterTests : Play
         Assert.False(eye.chase);
         Assert.Equal(1, eye.transform.localScale.x);
         Assert.Equal(new Vector3(28, 3, 0), eye.transform.position);
+        Put(32);
+        Run("wait 120");
+        Put(12);
+        Run("wait 100");
+        Assert.Equal(new Vector3(28, 3, 0), eye.transform.position);
     }
 
     [Fact]
