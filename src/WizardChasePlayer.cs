@@ -24,9 +24,9 @@ public class WizardChasePlayer : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             chase = true;
-            // Setting changedSpeed on both enter and exit makes Wizard scale speed once per
-            // transition.
-            changedSpeed = true;
+            // Toggling changedSpeed on both enter and exit makes Wizard scale speed once per
+            // transition; an enter and exit that it has not read yet cancel out.
+            changedSpeed = !changedSpeed;
         }
     }
 
@@ -35,7 +35,7 @@ public class WizardChasePlayer : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             chase = false;
-            changedSpeed = true;
+            changedSpeed = !changedSpeed;
         }
     }
 }
