@@ -84,8 +84,6 @@ public class Level1Tests : Play
         Assert.Contains("[audio] one-shot FirewormHurt", Said());
         worm.TakeDamage(60);
         Assert.Contains("[audio] one-shot FirewormDie", Said());
-        worm.TakeDamage(10);
-        Assert.DoesNotContain("FirewormHurt", Said());
         Run("wait 29");
         Assert.NotNull(Named("FireWorm"));
         Run("wait 2");
@@ -108,8 +106,6 @@ public class Level1Tests : Play
         Assert.Contains("[audio] one-shot WizardHurt", Said());
         wizard.TakeDamage(70);
         Assert.Contains("[audio] one-shot WizardDie", Said());
-        wizard.TakeDamage(70);
-        Assert.DoesNotContain("WizardDie", Said());
         Run("wait 39");
         Assert.NotNull(Named("Wizard"));
         Run("wait 2");

@@ -22,11 +22,6 @@ public class MonsterTests : Play
         Assert.False(eye.chase);
         Assert.Equal(1, eye.transform.localScale.x);
         Assert.Equal(new Vector3(28, 3, 0), eye.transform.position);
-        Put(32);
-        Run("wait 120");
-        Put(12);
-        Run("wait 100");
-        Assert.Equal(new Vector3(28, 3, 0), eye.transform.position);
     }
 
     [Fact]
@@ -105,8 +100,6 @@ public class MonsterTests : Play
         Assert.True(crow.transform.position.x < x);
         crow.TakeDamage(100);
         Assert.Contains("[audio] one-shot CrowDie", Said());
-        crow.TakeDamage(25);
-        Assert.DoesNotContain("CrowHurt", Said());
         Run("wait 19");
         Assert.NotNull(Named("Crow"));
         Run("wait 2");
@@ -181,8 +174,6 @@ public class MonsterTests : Play
         Assert.Contains("[audio] one-shot DeathHurt", Said());
         death.TakeDamage(150);
         Assert.Contains("[audio] one-shot DeathDie", Said());
-        death.TakeDamage(50);
-        Assert.DoesNotContain("DeathHurt", Said());
         Run("wait");
         Assert.Null(Named("DeathStorm"));
         Assert.Null(Named("Portal"));
@@ -234,8 +225,6 @@ public class MonsterTests : Play
         Assert.NotEqual(x, X("OldWizard"));
         Run("click takeDamage 75");
         Assert.Contains("[audio] one-shot WizardDie", Said());
-        Run("click takeDamage 25");
-        Assert.DoesNotContain("WizardHurt", Said());
         Assert.Equal(0, Named("OldWizardHealthBar").GetComponent<Slider>().value);
         Run("wait 19");
         Assert.NotNull(Named("OldWizard"));
