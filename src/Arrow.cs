@@ -29,7 +29,7 @@ public class Arrow : MonoBehaviour
         if (hitInfo.gameObject.CompareTag("Ground") || hitInfo.gameObject.CompareTag("Monster")) {
             if (hitEffect != null) {
                 hitEffect.SetActive(true);
-                Destroy(Instantiate(hitEffect, hitEffectPoint.transform.position, hitEffectPoint.transform.rotation) as GameObject, 0.5f);
+                Destroy(Instantiate(hitEffect, hitEffectPoint.transform.position, hitEffectPoint.transform.rotation), 0.5f);
             }
             AudioManager.instance.PlaySoundEffect("ArrowHit");
             // Deactivating returns the arrow to the pool, and the monster branch below still runs
