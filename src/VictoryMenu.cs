@@ -33,7 +33,7 @@ public class VictoryMenu : MonoBehaviour
         if (GameController.keysCollected == 4) {
             star2.SetActive(true);
         }
-        else if (GameController.keysCollected == 5) {
+        else if (GameController.keysCollected == GameController.totalNumOfAncientKeys) {
             star2.SetActive(true);
             star3.SetActive(true);
         }
