@@ -17,7 +17,7 @@ public class FireWormFireBallScript : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player");
         // Velocity magnitude equals force since the direction is normalized before scaling.
         Vector2 direction = (player.transform.position - transform.position).normalized * force;
-        rb.velocity = new Vector2(direction.x, direction.y);
+        rb.velocity = direction;
         float rot = Mathf.Atan2(-direction.y, -direction.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0, 0, rot + 180);
     }

@@ -23,7 +23,7 @@ public class Fireball : MonoBehaviour
         Vector2 direction = player.transform.position - transform.position;
         // Normalizing makes speed equal force regardless of distance, e.g. player 3 or 30 units
         // away both give speed force.
-        rb.velocity = new Vector2(direction.x, direction.y).normalized * force;
+        rb.velocity = direction.normalized * force;
         float rot = Mathf.Atan2(-direction.y, -direction.x) * Mathf.Rad2Deg;
         // Atan2 of the negated vector plus 180 degrees points the sprite's right side along the
         // flight direction.
