@@ -46,13 +46,13 @@ public class Fireball : MonoBehaviour
         {
             // Ground and Arrow hits also explode, so the component is null there and damage is
             // skipped.
-            PlayerController collision = other.GetComponent<PlayerController>();
+            PlayerController playerController = other.GetComponent<PlayerController>();
             gc = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
             AudioManager.instance.PlaySoundEffect("FireballHitObject");
             GameObject explode = Instantiate(explodeEffect, explodePos.transform.position, explodePos.transform.rotation);
             Destroy(explode, 0.5f);
             Destroy(gameObject);
-            if (collision != null)
+            if (playerController != null)
             {
             gc.AttackPlayer(6f);
 

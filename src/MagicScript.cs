@@ -38,13 +38,13 @@ public class MagicScript : MonoBehaviour
 		// Ground is not listed, so spells pass through terrain.
 		if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Arrow"))
 		{
-            PlayerController player = other.GetComponent<PlayerController>();
+            PlayerController playerController = other.GetComponent<PlayerController>();
             gc = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
             AudioManager.instance.PlaySoundEffect("WizardSpellHitObject");
             Destroy(gameObject);
             // Arrows also consume the spell; only a collider carrying PlayerController takes
             // damage.
-            if (player != null)
+            if (playerController != null)
             {
             gc.AttackPlayer(4f);
             }
